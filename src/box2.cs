@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Crate that turns the head into body 2, then hides itself for 5 seconds.
+/// </summary>
+public class box2 : MonoBehaviour
+{
+    private void ste_box2_active()
+    {
+        gameObject.SetActive(true);
+    }
+    private void OnCollisionEnter2D(Collision2D Collision)
+    {
+        if (Collision.gameObject.tag == "Player" )
+        {
+            Debug.Log("box2 active");
+            
+            player playerControler = GameObject.Find("Canvas").GetComponent<player>();
+            // Handled only in state 2; elsewhere the touch is spent but does nothing.
+            playerControler.SetStateNum(1, 3);
+            gameObject.SetActive(false);
+            // The string must match the method name, or the crate never reappears.
+            base.Invoke("ste_box2_active", 5);
+        }
+    }
+}
