@@ -18,9 +18,9 @@ public class BodyPartGoTo : MonoBehaviour
     }
     private void move2target()//移動到目標地
     {
-        // Direction is the target vector itself plus a shrinking lift, normalized, so speed stays
+        // Direction is from the part to the target plus a shrinking lift, normalized, so speed stays
         // 10 units per second however far the target is.
-        transform.position += new Vector3(target.x, target.y + upForce, 0).normalized * Time.deltaTime * 10;
+        transform.position += new Vector3(target.x - transform.position.x, target.y - transform.position.y + upForce, 0).normalized * Time.deltaTime * 10;
 
         // Arrival is within 1.8 units, or when the lift has run out; either way only parts flagged
         // active snap into place.
