@@ -16,7 +16,8 @@ public class box2 : MonoBehaviour
             Debug.Log("box2 active");
             
             player playerControler = GameObject.Find("Canvas").GetComponent<player>();
-            // Handled only in state 2; elsewhere the touch is spent but does nothing.
+            // In state 2 the head becomes body 2; in state 1 the level fails and resets; elsewhere the
+            // touch is spent but does nothing.
             playerControler.SetStateNum(1, 3);
             gameObject.SetActive(false);
             // The string must match the method name, or the crate never reappears.

@@ -91,6 +91,7 @@ public class player : MonoBehaviour
     public void dieAndReset()
     {
         Debug.Log("die and reset");
+        controller.SetDie();
     }
 
     void changeStateNum2()
