@@ -17,7 +17,7 @@ for (string line; (line = Console.ReadLine()) != null;)
     if (words[0] == "hit" || words[0] == "leave")
     {
         var name = line.Trim().Substring(words[0].Length).Trim();
-        if (!(words[0] == "hit" ? game.hit(name) : game.leave(name)))
+        if (!game.hit(name, words[0] == "hit"))
         {
             Console.WriteLine($"no active {name} in the scene");
             continue;

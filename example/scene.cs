@@ -106,26 +106,23 @@ public class scene
 
     public int state => (int)typeof(player).GetField("playerNum", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
 
-    // The active player form touches the active object of that name; false when there is none.
-    public bool hit(string name)
+    // The active player form touches the active object of that name, or with touching false ends
+    // that contact; false when there is no such object.
+    public bool hit(string name, bool touching = true)
     {
         var other = GameObject.Find(name);
         if (other == null || form == null)
         {
             return false;
         }
-        Engine.Touch(form, other);
-        return true;
-    }
-
-    public bool leave(string name)
-    {
-        var other = GameObject.Find(name);
-        if (other == null || form == null)
+        if (touching)
         {
-            return false;
+            Engine.Touch(form, other);
         }
-        Engine.EndContact(form, other);
+        else
+        {
+            Engine.EndContact(form, other);
+        }
         return true;
     }
 

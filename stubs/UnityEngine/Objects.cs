@@ -21,7 +21,6 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
             Engine.objects.Add(this);
         }
-        public bool activeSelf => active;
         // A child is active only while all its parents are.
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value)
