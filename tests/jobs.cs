@@ -7,12 +7,10 @@ using Xunit;
 /// One test for each job of ../shared/JOBS.md, driving the example's scene frame by frame as the
 /// example does, then the state machine's and the bars' rules.
 /// </summary>
-public class jobs : IDisposable
+public class jobs
 {
     readonly scene game = new scene();
     readonly float dt = Time.deltaTime;
-
-    public void Dispose() => Input.Release();
 
     GameObject full => game.forms[0];
     GameObject head => game.forms[1];
