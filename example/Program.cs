@@ -26,7 +26,6 @@ for (string line; (line = Console.ReadLine()) != null;)
     else if (hold(words, out int count))
     {
         game.frames(count);
-        Input.Release();
     }
     else
     {
