@@ -51,6 +51,9 @@ public class health : MonoBehaviour
             // Raising the maximum also raises the current value by the same amount.
             health_num_change += changeMaxHealth < 0 ? changeCurrHealth : changeCurrHealth + changeMaxHealth+0.001f;
             health_num_max += changeMaxHealth;
+            // A lower maximum clamps the value and redraws the bars now, even with nothing pending.
+            health_num_curr = Mathf.Min(health_num_curr, health_num_max);
+            update_state(health_num_max, health_num_curr);
             return true;
         }
         return false;

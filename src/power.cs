@@ -50,6 +50,9 @@ public class power : MonoBehaviour
             // Raising the maximum also lifts the current value by that amount.
             power_num_change += changeMaxPower < 0 ? changeCurrPower : changeCurrPower + changeMaxPower + 0.001f;
             power_num_max += changeMaxPower;
+            // A lower maximum clamps the value and redraws the bars now, even with nothing pending.
+            power_num_curr = Mathf.Min(power_num_curr, power_num_max);
+            update_state(power_num_max, power_num_curr);
             return true;
         }
         return false;

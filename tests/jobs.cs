@@ -264,14 +264,19 @@ public class jobs
     {
         Assert.False(game.controller.SetHealth(-100));
         Assert.False(game.controller.SetPower(-101));
-        // Each accepted change adds 0.001, so 100 - 99.99 leaves 0.011: still alive.
-        Assert.True(game.controller.SetHealth(-99.99f));
+        // A lower maximum with nothing pending clamps the value and redraws the bars at once.
+        Assert.True(game.controller.SetHealth(0, -20));
+        game.frames(1);
+        Assert.Equal(80, game.controller.GetHealth());
+        Assert.Equal(new Vector2(82, 22), GameObject.Find("backGround_h").GetComponent<RectTransform>().sizeDelta);
+        // Each accepted change adds 0.001, so 80 - 79.99 leaves 0.011: still alive.
+        Assert.True(game.controller.SetHealth(-79.99f));
         game.frames(600);
         Assert.True(game.controller.GetState());
         Assert.True(game.controller.SetHealth_max(20));
         Assert.True(game.controller.SetPower_max(20));
         game.frames(600);
-        Assert.Equal(120, game.controller.GetHealth_max());
+        Assert.Equal(100, game.controller.GetHealth_max());
         Assert.Equal(20.013, game.controller.GetHealth(), 2);
         Assert.Equal(120, game.controller.GetPower(), 2);
     }
