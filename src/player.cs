@@ -324,7 +324,7 @@ public class player : MonoBehaviour
                 }
                 // Body 2 moves by translation, ignoring physics, at stick strength units per
                 // second.
-                player3.transform.Translate(myjoyStick * Time.deltaTime);
+                player3.transform.Translate((Vector2)myjoyStick * myjoyStick.z * Time.deltaTime);
                 controller.follow_Heaed(player3.transform.position);
 
 

@@ -205,7 +205,7 @@ public class jobs
         game.hit("box2");
         var start = body2.transform.position;
         press(60, KeyCode.D);
-        Assert.Equal(start.x + 1, body2.transform.position.x, 3);
+        Assert.Equal(start.x + 10, body2.transform.position.x, 3);
         foreach (Transform son in body2.transform)
         {
             Assert.False(son.GetComponent<SpriteRenderer>().flipX);
