@@ -16,7 +16,9 @@ public class negitiveG : MonoBehaviour
         {
             Debug.Log("box negative active");
             GameObject.Find("Canvas").GetComponent<player>().set_negative(true);
-            // Invoke is by name; renaming set_force_f stops the effect from ending.
+            // Invoke is by name; renaming set_force_f stops the effect from ending. A new touch
+            // cancels the earlier end, so the effect lasts 5 s from the latest touch.
+            base.CancelInvoke("set_force_f");
             base.Invoke("set_force_f", 5);
 
         }

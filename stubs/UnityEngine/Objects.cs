@@ -113,5 +113,9 @@ namespace UnityEngine
         {
             Engine.invokes.Add((Engine.clock + time, this, methodName));
         }
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(c => c.target == this && c.method == methodName);
+        }
     }
 }
