@@ -45,7 +45,7 @@ public class MyjoyStick : MonoBehaviour
                 // about 10, matching the keyboard's 10.
                 input.z= Mathf.Pow(Mathf.Min(1.16f, location_copy.magnitude) * 4, 1.5f);
                 location_copy = location_copy.normalized;
-                moveTward(location_copy);
+                moveToward(location_copy);
                 input.x = location_copy.x;
                 input.y = location_copy.y;
                 flag_bool = false;
@@ -84,7 +84,7 @@ public class MyjoyStick : MonoBehaviour
 
     }
 
-    private void moveTward(in Vector2 touchPosition)
+    private void moveToward(in Vector2 touchPosition)
     {
         // Atan2 of x then y gives the angle from straight up, so the background turns to face the
         // touch.

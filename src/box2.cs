@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class box2 : MonoBehaviour
 {
-    private void ste_box2_active()
+    private void set_box2_active()
     {
         gameObject.SetActive(true);
     }
@@ -21,7 +21,7 @@ public class box2 : MonoBehaviour
             playerControler.SetStateNum(1, 3);
             gameObject.SetActive(false);
             // The string must match the method name, or the crate never reappears.
-            base.Invoke("ste_box2_active", 5);
+            base.Invoke("set_box2_active", 5);
         }
     }
 }

@@ -92,7 +92,7 @@ public class controller : MonoBehaviour
     {
         return b2.onClick();
     }
-    public void follow_Heaed(Vector3 headLocation)
+    public void follow_Head(Vector3 headLocation)
     {
         float width_move=0;
         // Horizontal follow starts only once the gap exceeds the dead zone.

@@ -17,17 +17,17 @@ public class player : MonoBehaviour
     private GameObject player3;
     private GameObject bodyParts;
 
-    float buttonTimmer_1;
-    float buttonTimmer_2;
+    float buttonTimer_1;
+    float buttonTimer_2;
     bool negativeG_Flag;
     /// <summary>
     /// Returns true once per press and then blocks for 1 second.
     /// </summary>
     private bool getButtonState_1()//自動為1秒cd時間
     {
-        if (controller.Button1_down() && buttonTimmer_1 <= 0)
+        if (controller.Button1_down() && buttonTimer_1 <= 0)
         {
-            buttonTimmer_1 = 1f;
+            buttonTimer_1 = 1f;
             return true;
         }
         return false;
@@ -38,14 +38,14 @@ public class player : MonoBehaviour
     }
     private bool getButtonState_2()//自動為1秒cd時間
     {
-        if (controller.Button2_down() && buttonTimmer_2 <= 0)
+        if (controller.Button2_down() && buttonTimer_2 <= 0)
         {
-            buttonTimmer_2 = 1f;
+            buttonTimer_2 = 1f;
             return true;
         }
         return false;
     }
-    private void exploction()
+    private void explosion()
     {
         Debug.Log("exploction");
         bodyParts.SetActive(true);
@@ -113,7 +113,7 @@ public class player : MonoBehaviour
                         // State 20 must be set before the explosion so later events reach that
                         // state.
                         playerNum = 20;
-                        exploction();
+                        explosion();
                     }
                     else if (num ==1 && code==1)//在player1時，碰到tempbox3 --->下地図
                     {
@@ -203,13 +203,13 @@ public class player : MonoBehaviour
 
         // Power refills 10 per second through the eased bar.
         controller.SetPower(10 * Time.deltaTime);
-        if (buttonTimmer_1 > 0)
+        if (buttonTimer_1 > 0)
         {
-            buttonTimmer_1 -= Time.deltaTime;
+            buttonTimer_1 -= Time.deltaTime;
         }
-        if (buttonTimmer_2 > 0)
+        if (buttonTimer_2 > 0)
         {
-            buttonTimmer_2 -= Time.deltaTime;
+            buttonTimer_2 -= Time.deltaTime;
         }
         #region  update for each playstate
         myjoyStick = controller.GetUserInput();//獲取輸入方向
@@ -259,7 +259,7 @@ public class player : MonoBehaviour
                     }
                     #endregion
 
-                    controller.follow_Heaed(player1.transform.position);//相机跟随头部
+                    controller.follow_Head(player1.transform.position);//相机跟随头部
                     break;
             }
             case 2:
@@ -284,7 +284,7 @@ public class player : MonoBehaviour
                 {
                     this.player2.GetComponent<head>().SetForce(new Vector3(0, 0, 0));
                 }
-                controller.follow_Heaed(this.player2.transform.position);
+                controller.follow_Head(this.player2.transform.position);
 
                 break;
             }
@@ -325,7 +325,7 @@ public class player : MonoBehaviour
                 // Body 2 moves by translation, ignoring physics, at stick strength units per
                 // second.
                 player3.transform.Translate((Vector2)myjoyStick * myjoyStick.z * Time.deltaTime);
-                controller.follow_Heaed(player3.transform.position);
+                controller.follow_Head(player3.transform.position);
 
 
                 break;
@@ -333,7 +333,7 @@ public class player : MonoBehaviour
             case 20:
             {
                 // Looked up by name each frame while burst apart.
-                controller.follow_Heaed(GameObject.Find("body").transform.position);//相机跟随头部
+                controller.follow_Head(GameObject.Find("body").transform.position);//相机跟随头部
                 break;
             }
             default:
