@@ -36,11 +36,11 @@ public class health : MonoBehaviour
             update_state(health_num_max, health_num_curr);
         }
     }
-    private void update_state(float power_max, float power_curr)
+    private void update_state(float health_max, float health_curr)
     {
         // Bar width in UI units equals the value, so 100 health is 100 wide.
-        cur_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(power_curr, 19);
-        background_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(power_max + 2, 22);
+        cur_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(health_curr, 19);
+        background_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(health_max + 2, 22);
     }
     public bool changeHealth(float changeMaxHealth, float changeCurrHealth)//>0增幅,<0減幅
     {

@@ -312,9 +312,9 @@ public class player : MonoBehaviour
                 if (getButtonState_1())
                 {
                     Debug.Log("12");
-                    player player2t = GameObject.Find("Canvas").GetComponent<player>();
+                    player playerControler = GameObject.Find("Canvas").GetComponent<player>();
                     // Same event tempbox3 sends; in state 3 it rebuilds the full robot.
-                    player2t.SetStateNum(1, 1);
+                    playerControler.SetStateNum(1, 1);
                 }
 
                 //button line 
