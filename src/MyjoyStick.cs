@@ -16,7 +16,7 @@ public class MyjoyStick : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        parent = transform.parent.gameObject.transform;
+        parent = transform.parent;
     }
 
     // Update is called once per frame
@@ -89,12 +89,12 @@ public class MyjoyStick : MonoBehaviour
         // Atan2 of x then y gives the angle from straight up, so the background turns to face the
         // touch.
         float jiao = Mathf.Atan2(touchPosition.x, touchPosition.y);
-        parent.transform.localEulerAngles = new Vector3(0, 0, -(jiao * 180 / 3.1415926f));
+        parent.localEulerAngles = new Vector3(0, 0, -(jiao * 180 / 3.1415926f));
     }
     private IEnumerable<Vector2> Return_curr_locations()
     {
         for(int i=0;i<Input.touchCount;i++)
             yield return Input.GetTouch(i).position;
-        if (Input.GetMouseButton(0)) yield return (Vector2)Input.mousePosition;
+        if (Input.GetMouseButton(0)) yield return Input.mousePosition;
     }
 }

@@ -38,6 +38,6 @@ public class button : MonoBehaviour
     {
         for (int i = 0; i < Input.touchCount; i++)
             yield return Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
-        if (Input.GetMouseButton(0)) yield return (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        if (Input.GetMouseButton(0)) yield return Camera.main.ScreenToWorldPoint(Input.mousePosition);
     }
 }

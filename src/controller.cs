@@ -26,7 +26,7 @@ public class controller : MonoBehaviour
         p = GameObject.Find("Canvas").transform.Find("p").GetComponent<power>();
         h = GameObject.Find("Canvas").transform.Find("h").GetComponent<health>();
         // Each Find returns null if the path is absent, and the later calls then fail.
-        joyStick = GameObject.Find("Canvas").transform.Find("joystick").transform.Find("background").transform.Find("handle").GetComponent<MyjoyStick>();
+        joyStick = GameObject.Find("Canvas").transform.Find("joystick").Find("background").Find("handle").GetComponent<MyjoyStick>();
 
         b1 = GameObject.Find("Canvas").transform.Find("button1").GetComponent<button>();
         b2 = GameObject.Find("Canvas").transform.Find("button2").GetComponent<button>();
