@@ -89,7 +89,7 @@ public class MyjoyStick : MonoBehaviour
         // Atan2 of x then y gives the angle from straight up, so the background turns to face the
         // touch.
         float jiao = Mathf.Atan2(touchPosition.x, touchPosition.y);
-        parent.localEulerAngles = new Vector3(0, 0, -(jiao * 180 / 3.1415926f));
+        parent.localEulerAngles = new Vector3(0, 0, -(jiao * 180 / Mathf.PI));
     }
     private IEnumerable<Vector2> Return_curr_locations()
     {

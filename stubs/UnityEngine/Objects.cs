@@ -88,7 +88,7 @@ namespace UnityEngine
         // Only a turn about z is kept: the angle that points the object's up along value.
         public Vector3 up
         {
-            set => localEulerAngles = new Vector3(0, 0, -Mathf.Atan2(value.x, value.y) * 57.29578f);
+            set => localEulerAngles = new Vector3(0, 0, -Mathf.Atan2(value.x, value.y) * 180 / Mathf.PI);
         }
         // A direct child, active or not.
         public Transform Find(string name) => children.Find(c => c.gameObject.name == name);
